@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using SecureLocalCommunication;
+using static IxmeLix.SecureLocalCommunication;
 
 namespace IxmeLix
 {

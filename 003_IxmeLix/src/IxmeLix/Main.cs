@@ -18,13 +18,10 @@ using WelveTor;
 using CydaVan;
 using QuasaliaUtil;
 using DrasaNia;
-using EmulatorData;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ServerEmulator2;
-using SevenZip;
-using TSS_Wrapper;
 
 namespace IxmeLix
 {

@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
-using static IxmeLix.TestCase;
 
 namespace IxmeLix
 {

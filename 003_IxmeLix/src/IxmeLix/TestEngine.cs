@@ -11,7 +11,6 @@ using ServerEmulator2;
 using System.IO;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
-using static IxmeLix.TestCase;
 
 namespace IxmeLix
 {

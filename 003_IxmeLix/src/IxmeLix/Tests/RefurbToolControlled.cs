@@ -8,23 +8,11 @@ using Newtonsoft.Json.Linq;
 using WelveTor;
 using CydaVan;
 using QuasaliaUtil;
-using PeFileOps;
-using IxmeLix.Main;
-using static IxmeLix.Main.FrmMain;
-using static WelveTor.ParseEvents;
+using DrasaNia;
 using static WelveTor.Helper;
-using static IxmeLix.Main.TestEngine;
-using static IxmeLix.Main.CosEm;
-using CommandLine;
-using static QuasaliaUtil.Graphic;
-using static QuasaliaUtil.CommonUtils;
-using static QuasaliaUtil.Constants;
-using static QuasaliaUtil.Evidence;
 using static QuasaliaUtil.Log;
 using static QuasaliaUtil.Misc;
-using static QuasaliaSetup1.Setup;
 using static CydaVan.QuasaliaApi;
-using static CydaVan.DrasaNia;
 
 namespace IxmeLix.Tests
 {

@@ -6,26 +6,11 @@ using Newtonsoft.Json.Linq;
 using WelveTor;
 using CydaVan;
 using QuasaliaUtil;
-using IxmeLix.Main;
-using static WelveTor.ParseEvents;
+using DrasaNia;
 using static WelveTor.Helper;
-using static IxmeLix.Main.FrmMain;
 using static CydaVan.QuasaliaApi;
-using static QuasaliaUtil.Graphic;
-using static QuasaliaUtil.CommonUtils;
-using static QuasaliaUtil.Evidence;
 using static QuasaliaUtil.Log;
 using static QuasaliaUtil.Misc;
-using static QuasaliaSetup1.Setup;
-using static IxmeLix.Main.TestEngine;
-using static IxmeLix.Main.CosEm;
-using static QuasaliaProdLine.ToolCos;
-using static QuasaliaProdLine.Commands;
-using WelveTor.Database;
-using Microsoft.WindowsAPICodePack.Shell.Interop;
-using BrateVia.Contracts;
-using static CydaVan.DrasaNia;
-using BrateVia.Contracts.Classes;
 
 namespace IxmeLix.Tests
 {
