@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using static QuasaliaUtil.Misc;
 
 namespace WelveTor
 {
@@ -286,34 +287,6 @@ namespace WelveTor
             var bArray = new byte[wArray.Length * 2];
             Buffer.BlockCopy(wArray, 0, bArray, 0, bArray.Length);
             return bArray;
-        }
-
-        /// <summary>
-        /// Lowercase two-digit hex per byte, with the separator after every byte including the
-        /// last; {0x0A, 0xFF} with "" gives "0aff". A null buffer gives null.
-        /// </summary>
-        string Bin2HexText(byte[] buff, bool showChars = true, string separator = " ", bool uppercase = false)
-        {
-            if (buff == null) return null;
-
-            string strLine = "";
-            string strChars = "";
-            for (int i = 0; i < buff.Length; i++)
-            {
-                if (uppercase)
-                    strLine += buff[i].ToString("X2") + separator;
-                else
-                    strLine += buff[i].ToString("x2") + separator;
-
-                if (showChars)
-                {
-                    if ((buff[i] < 32) || ((buff[i] >= 128) && (buff[i] < 160)))
-                        strChars += ".";
-                    else
-                        strChars += Convert.ToChar(buff[i]);
-                }
-            }
-            return strLine;
         }
 
         public static IReadOnlyDictionary<int, string> Types =
