@@ -94,7 +94,7 @@ namespace IxmeLix
         private string GetAuthKeyMailboxInfo()
         {
 
-            byte[] AuthKeyMailbox = VarEmu.ReadVariable("AuthKeyMailbox");
+            byte[] AuthKeyMailbox = VarEmu.ReadVariable("AuthKeyMailbox", QuasaliaStatus2.VariableGuid);
             AuthBlob authBlob = new AuthBlob();
             string authKeyMailboxInfo = "    " + authBlob.Parse(AuthKeyMailbox); // get information from SECMSG structure
 
@@ -114,7 +114,7 @@ namespace IxmeLix
         private string GetMessageMailboxInfo()
         {
 
-            byte[] MessageMailbox = VarEmu.ReadVariable("MessageMailbox");
+            byte[] MessageMailbox = VarEmu.ReadVariable("MessageMailbox", QuasaliaStatus2.VariableGuid);
             SecMsg secmsg = new SecMsg(null);
             string msgMailboxInfo = "    " + secmsg.Parse(MessageMailbox); // get information from SECMSG structure
 
