@@ -1468,6 +1468,7 @@ namespace IxmeLix
         {
             UserAborted = true;
             Engine.Aborted = true;
+            FormClosingFlag = true;
             Log.ClosingFlag = true;
         }
 
@@ -2419,11 +2420,8 @@ namespace IxmeLix
         private TabPage tabInstallers;
         private Button btnAgentInstallerBrowse;
         private Label label33;
-        private Label label2;
-        private TextBox txtLogFilePath;
         public ToolStripStatusLabel tsStatus;
         private ToolStripStatusLabel stsConnection;
-        private Button btnOptionsClose;
         private Button btnInstallersClose;
         private ToolStripMenuItem launchApplicationsToolStripMenuItem;
         private TabPage tabAuthorization;
@@ -2434,29 +2432,10 @@ namespace IxmeLix
         private ToolStripStatusLabel tsStatusAttest;
         private ToolStripStatusLabel tsStatusAuth;
         private System.Windows.Forms.Timer tmrCheckConnection;
-        private GroupBox grpVarSource;
-        private RadioButton rdbRealVariables;
-        private RadioButton rdbEmulatedVariables;
-        private Label lblVarDir;
-        private TextBox txtOptionsEmuVarDir;
-        private Button btnOptionsVarDirBrowse;
         private TextBox txtAgentInstallerPath;
-        private GroupBox groupBox1;
-        private CheckBox chkOptionsServerEmulator;
-        private CheckBox chkOptionsAgentFiles;
-        private CheckBox chkOptionsSysInfo;
-        private GroupBox groupBox3;
-        private RadioButton rdbAutoStartAlways;
-        private RadioButton rdbAutoStartAsNeeded;
-        private RadioButton rdbAutoStartNever;
-        private GroupBox groupBox4;
-        private RadioButton rdbAutoStartHKCU;
-        private RadioButton rdbAutoStartHKLM;
         private ContextMenuStrip ctxMenuLog;
         private ToolStripMenuItem clearLogToolStripMenuItem;
         private ToolStripMenuItem saveLogToolStripMenuItem;
-        private CheckBox chkOptionsWebConsole;
-        private CheckBox chkOptionsOperations;
         private ToolStripMenuItem installAgentToolStripMenuItem;
         private ToolStripMenuItem forceACallToolStripMenuItem;
         private ToolStripMenuItem cleanAgentToolStripMenuItem;
@@ -2465,15 +2444,11 @@ namespace IxmeLix
         private Button btnMoveDown;
         private Button btnMoveUp;
         private Button btnLoadDefaults;
-        private GroupBox groupBox2;
         private ToolStripMenuItem verifyLogFileToolStripMenuItem;
         private ComboBox cmbTestCategories;
-        private CheckBox chkOptionsTestDash;
         public ToolStripProgressBar progBar;
         private ToolStripMenuItem setSmbiosPlatformToolStripMenuItem;
         private ToolStripMenuItem decodeStatusCodeToolStripMenuItem;
-        private GroupBox groupBox5;
-        private GroupBox groupBox6;
         public ToolStripStatusLabel tsStatusEmulated;
         private TabPage tabOptions;
         private ToolStripMenuItem setQuasaliaDebugCfgToolStripMenuItem;
@@ -2557,32 +2532,6 @@ namespace IxmeLix
             ctxMenuLog = new ContextMenuStrip(components);
             clearLogToolStripMenuItem = new ToolStripMenuItem();
             saveLogToolStripMenuItem = new ToolStripMenuItem();
-            groupBox6 = new GroupBox();
-            groupBox5 = new GroupBox();
-            groupBox2 = new GroupBox();
-            groupBox4 = new GroupBox();
-            rdbAutoStartHKCU = new RadioButton();
-            rdbAutoStartHKLM = new RadioButton();
-            groupBox3 = new GroupBox();
-            rdbAutoStartAlways = new RadioButton();
-            rdbAutoStartAsNeeded = new RadioButton();
-            rdbAutoStartNever = new RadioButton();
-            btnOptionsClose = new Button();
-            groupBox1 = new GroupBox();
-            chkOptionsTestDash = new CheckBox();
-            chkOptionsOperations = new CheckBox();
-            chkOptionsWebConsole = new CheckBox();
-            chkOptionsSysInfo = new CheckBox();
-            chkOptionsAgentFiles = new CheckBox();
-            chkOptionsServerEmulator = new CheckBox();
-            grpVarSource = new GroupBox();
-            rdbRealVariables = new RadioButton();
-            rdbEmulatedVariables = new RadioButton();
-            lblVarDir = new Label();
-            txtOptionsEmuVarDir = new TextBox();
-            btnOptionsVarDirBrowse = new Button();
-            label2 = new Label();
-            txtLogFilePath = new TextBox();
             tmrRefresh = new System.Windows.Forms.Timer(components);
             dlgSaveLog = new SaveFileDialog();
             dlgOpenFile = new OpenFileDialog();
@@ -3215,195 +3164,6 @@ namespace IxmeLix
             saveLogToolStripMenuItem.Size = new Size(124, 22);
             saveLogToolStripMenuItem.Text = "Save Log";
             saveLogToolStripMenuItem.Click += new EventHandler(saveLogToolStripMenuItem_Click);
-            // 
-            // groupBox6
-            // 
-            groupBox6.Location = new Point(0, 0);
-            groupBox6.Name = "groupBox6";
-            groupBox6.Size = new Size(200, 100);
-            groupBox6.TabIndex = 0;
-            groupBox6.TabStop = false;
-            // 
-            // groupBox5
-            // 
-            groupBox5.Location = new Point(0, 0);
-            groupBox5.Name = "groupBox5";
-            groupBox5.Size = new Size(200, 100);
-            groupBox5.TabIndex = 0;
-            groupBox5.TabStop = false;
-            // 
-            // groupBox2
-            // 
-            groupBox2.Location = new Point(0, 0);
-            groupBox2.Name = "groupBox2";
-            groupBox2.Size = new Size(200, 100);
-            groupBox2.TabIndex = 0;
-            groupBox2.TabStop = false;
-            // 
-            // groupBox4
-            // 
-            groupBox4.Location = new Point(0, 0);
-            groupBox4.Name = "groupBox4";
-            groupBox4.Size = new Size(200, 100);
-            groupBox4.TabIndex = 0;
-            groupBox4.TabStop = false;
-            // 
-            // rdbAutoStartHKCU
-            // 
-            rdbAutoStartHKCU.Location = new Point(0, 0);
-            rdbAutoStartHKCU.Name = "rdbAutoStartHKCU";
-            rdbAutoStartHKCU.Size = new Size(104, 24);
-            rdbAutoStartHKCU.TabIndex = 0;
-            // 
-            // rdbAutoStartHKLM
-            // 
-            rdbAutoStartHKLM.Location = new Point(0, 0);
-            rdbAutoStartHKLM.Name = "rdbAutoStartHKLM";
-            rdbAutoStartHKLM.Size = new Size(104, 24);
-            rdbAutoStartHKLM.TabIndex = 0;
-            // 
-            // groupBox3
-            // 
-            groupBox3.Location = new Point(0, 0);
-            groupBox3.Name = "groupBox3";
-            groupBox3.Size = new Size(200, 100);
-            groupBox3.TabIndex = 0;
-            groupBox3.TabStop = false;
-            // 
-            // rdbAutoStartAlways
-            // 
-            rdbAutoStartAlways.Location = new Point(0, 0);
-            rdbAutoStartAlways.Name = "rdbAutoStartAlways";
-            rdbAutoStartAlways.Size = new Size(104, 24);
-            rdbAutoStartAlways.TabIndex = 0;
-            // 
-            // rdbAutoStartAsNeeded
-            // 
-            rdbAutoStartAsNeeded.Location = new Point(0, 0);
-            rdbAutoStartAsNeeded.Name = "rdbAutoStartAsNeeded";
-            rdbAutoStartAsNeeded.Size = new Size(104, 24);
-            rdbAutoStartAsNeeded.TabIndex = 0;
-            // 
-            // rdbAutoStartNever
-            // 
-            rdbAutoStartNever.Location = new Point(0, 0);
-            rdbAutoStartNever.Name = "rdbAutoStartNever";
-            rdbAutoStartNever.Size = new Size(104, 24);
-            rdbAutoStartNever.TabIndex = 0;
-            // 
-            // btnOptionsClose
-            // 
-            btnOptionsClose.Location = new Point(0, 0);
-            btnOptionsClose.Name = "btnOptionsClose";
-            btnOptionsClose.Size = new Size(75, 23);
-            btnOptionsClose.TabIndex = 0;
-            // 
-            // groupBox1
-            // 
-            groupBox1.Location = new Point(0, 0);
-            groupBox1.Name = "groupBox1";
-            groupBox1.Size = new Size(200, 100);
-            groupBox1.TabIndex = 0;
-            groupBox1.TabStop = false;
-            // 
-            // chkOptionsTestDash
-            // 
-            chkOptionsTestDash.Location = new Point(0, 0);
-            chkOptionsTestDash.Name = "chkOptionsTestDash";
-            chkOptionsTestDash.Size = new Size(104, 24);
-            chkOptionsTestDash.TabIndex = 0;
-            // 
-            // chkOptionsOperations
-            // 
-            chkOptionsOperations.Location = new Point(0, 0);
-            chkOptionsOperations.Name = "chkOptionsOperations";
-            chkOptionsOperations.Size = new Size(104, 24);
-            chkOptionsOperations.TabIndex = 0;
-            // 
-            // chkOptionsWebConsole
-            // 
-            chkOptionsWebConsole.Location = new Point(0, 0);
-            chkOptionsWebConsole.Name = "chkOptionsWebConsole";
-            chkOptionsWebConsole.Size = new Size(104, 24);
-            chkOptionsWebConsole.TabIndex = 0;
-            // 
-            // chkOptionsSysInfo
-            // 
-            chkOptionsSysInfo.Location = new Point(0, 0);
-            chkOptionsSysInfo.Name = "chkOptionsSysInfo";
-            chkOptionsSysInfo.Size = new Size(104, 24);
-            chkOptionsSysInfo.TabIndex = 0;
-            // 
-            // chkOptionsAgentFiles
-            // 
-            chkOptionsAgentFiles.Location = new Point(0, 0);
-            chkOptionsAgentFiles.Name = "chkOptionsAgentFiles";
-            chkOptionsAgentFiles.Size = new Size(104, 24);
-            chkOptionsAgentFiles.TabIndex = 0;
-            // 
-            // chkOptionsServerEmulator
-            // 
-            chkOptionsServerEmulator.Location = new Point(0, 0);
-            chkOptionsServerEmulator.Name = "chkOptionsServerEmulator";
-            chkOptionsServerEmulator.Size = new Size(104, 24);
-            chkOptionsServerEmulator.TabIndex = 0;
-            // 
-            // grpVarSource
-            // 
-            grpVarSource.Location = new Point(0, 0);
-            grpVarSource.Name = "grpVarSource";
-            grpVarSource.Size = new Size(200, 100);
-            grpVarSource.TabIndex = 0;
-            grpVarSource.TabStop = false;
-            // 
-            // rdbRealVariables
-            // 
-            rdbRealVariables.Location = new Point(0, 0);
-            rdbRealVariables.Name = "rdbRealVariables";
-            rdbRealVariables.Size = new Size(104, 24);
-            rdbRealVariables.TabIndex = 0;
-            // 
-            // rdbEmulatedVariables
-            // 
-            rdbEmulatedVariables.Location = new Point(0, 0);
-            rdbEmulatedVariables.Name = "rdbEmulatedVariables";
-            rdbEmulatedVariables.Size = new Size(104, 24);
-            rdbEmulatedVariables.TabIndex = 0;
-            // 
-            // lblVarDir
-            // 
-            lblVarDir.Location = new Point(0, 0);
-            lblVarDir.Name = "lblVarDir";
-            lblVarDir.Size = new Size(100, 23);
-            lblVarDir.TabIndex = 0;
-            // 
-            // txtOptionsEmuVarDir
-            // 
-            txtOptionsEmuVarDir.Location = new Point(0, 0);
-            txtOptionsEmuVarDir.Name = "txtOptionsEmuVarDir";
-            txtOptionsEmuVarDir.Size = new Size(100, 20);
-            txtOptionsEmuVarDir.TabIndex = 0;
-            // 
-            // btnOptionsVarDirBrowse
-            // 
-            btnOptionsVarDirBrowse.Location = new Point(0, 0);
-            btnOptionsVarDirBrowse.Name = "btnOptionsVarDirBrowse";
-            btnOptionsVarDirBrowse.Size = new Size(75, 23);
-            btnOptionsVarDirBrowse.TabIndex = 0;
-            // 
-            // label2
-            // 
-            label2.Location = new Point(0, 0);
-            label2.Name = "label2";
-            label2.Size = new Size(100, 23);
-            label2.TabIndex = 0;
-            // 
-            // txtLogFilePath
-            // 
-            txtLogFilePath.Location = new Point(0, 0);
-            txtLogFilePath.Name = "txtLogFilePath";
-            txtLogFilePath.Size = new Size(100, 20);
-            txtLogFilePath.TabIndex = 0;
             // 
             // tmrRefresh
             // 

@@ -91,10 +91,10 @@ namespace IxmeLix
         }
         /// <summary>
         /// Makes up to numTries calls and waits after each one. It stops early on abort or when
-        /// cbBreakIfTrue(attempt index, status) returns true. Returns the last status, or Idle when
+        /// fStopWhen(attempt index, status) returns true. Returns the last status, or Idle when
         /// no call was made.
         /// </summary>
-        protected async Task<AgentApi.StatusCode> ForceAgentCalls(int timeOutMs, int numTries, int timeBetweenCallsMs, Func<int, AgentApi.StatusCode, bool> cbBreakIfTrue, bool progressive = false)
+        protected async Task<AgentApi.StatusCode> ForceAgentCalls(int timeOutMs, int numTries, int timeBetweenCallsMs, Func<int, AgentApi.StatusCode, bool> fStopWhen = null, bool progressive = false)
         {
             AgentApi.StatusCode status = AgentApi.StatusCode.Idle;
             for (int i = 0; i < numTries; i++)
@@ -104,8 +104,8 @@ namespace IxmeLix
                 Log.New("Call attempt #{0}\r\n", i + 1);
                 Log.Indent++;
                 status = ForceAgentCall(timeOutMs);
-                if (cbBreakIfTrue != null)
-                    if (cbBreakIfTrue(i, status)) break;    // call callback to determine whether to break
+                if (fStopWhen != null)
+                    if (fStopWhen(i, status)) break;    // call callback to determine whether to break
                 Log.Indent--;
                 await DelayWithProgress(timeBetweenCallsMs);
                 // Doubled after each wait: starting at 5000 ms, the waits are 5000, 10000 and

@@ -303,8 +303,8 @@ namespace IxmeLix
             RequestRebootOnMailbox = true;
             AgentApi.StatusCode status = AgentStatusControl.ForceAgentCall(timeOutMs);
             // A timeout of 0 only starts the call, so InCall is the expected result. A positive
-            // timeout expects Success. Anything else is logged.
-            if ((timeOutMs > 0 && status != AgentApi.StatusCode.Success) || (timeOutMs == 0 && status != AgentApi.StatusCode.InCall))
+            // timeout expects Idle, the call having ended. Anything else is logged.
+            if ((timeOutMs > 0 && status != AgentApi.StatusCode.Idle) || (timeOutMs == 0 && status != AgentApi.StatusCode.InCall))
                 Log.New("Agent returned: {0}", status);
             return status;
         }

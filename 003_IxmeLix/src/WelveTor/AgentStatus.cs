@@ -150,13 +150,13 @@ namespace WelveTor
                         AgentApi.PersStatus perStatus = AgentApi.GetPers1Status();
                         switch (perStatus)
                         {
-                            // A status still activating is shown as Activated.
-                            case AgentApi.PersStatus.Activating:
-                            case AgentApi.PersStatus.Activated:
+                            // Activated with or without verified persistence is shown as Activated.
+                            case AgentApi.PersStatus.CTSTATUS_ENABLED:
+                            case AgentApi.PersStatus.CTSTATUS_ACTIVATED:
                                 lblDashPerStatus.Text = "Activated";
                                 break;
-                            case AgentApi.PersStatus.NotActivated:
-                            case AgentApi.PersStatus.ActivationFailed:
+                            case AgentApi.PersStatus.CTSTATUS_DEACTIVATED:
+                            case AgentApi.PersStatus.CTSTATUS_DISABLED:
                                 lblDashPerStatus.Text = "NOT Activated";
                                 break;
                             default:

@@ -38,7 +38,7 @@ namespace IxmeLix.Tests
         bool RunEmulated()
         {
             // start host and connect...
-            Process WinHost = VarEmu.WinHostStart(silent: true);
+            Process WinHost = VarEmu.WinHostStart(waitForLoad: true);
             // Without a running host none of the later steps can reach the emulated variables.
             if (WinHost == null) return false;
 
@@ -54,7 +54,7 @@ namespace IxmeLix.Tests
                 if (!SendAuthBlob()) return false;
 
                 // Emulator auto-reboot to activate FW
-                VarEmu.WinHostSubmit(WinHost, silent: true);
+                VarEmu.WinHostSubmit(WinHost, waitForLoad: true);
                 if (!CheckFirmwareStatus()) return false;
             }
 
@@ -63,7 +63,7 @@ namespace IxmeLix.Tests
             if (!SendMessage("Refurbish")) return false;
 
             // Emulator auto-reboot to remotely turn off...
-            VarEmu.WinHostSubmit(WinHost, silent: true);
+            VarEmu.WinHostSubmit(WinHost, waitForLoad: true);
             if (!CheckFirmwareStatus()) return false;
 
             VarEmu.WinHostKill();
