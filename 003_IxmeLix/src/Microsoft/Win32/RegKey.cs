@@ -12,7 +12,7 @@ namespace Microsoft.Win32
 
         /// <summary>
         /// The stored value converted to the type of def (bool, int, string, string[]); def when
-        /// the value is absent or does not convert.
+        /// the value is absent or does not convert. A stored string[] comes back as it is.
         /// </summary>
         public static object LoadAppSetting(string name, object def)
         {
@@ -25,8 +25,9 @@ namespace Microsoft.Win32
 
             try
             {
-                if (def is string[]) return value as string[] ?? new[] { value.ToString() };
-                if (def is string) return value is string[] lines ? string.Join(Environment.NewLine, lines) : value.ToString();
+                if (value is string[]) return value;
+                if (def is string[]) return new[] { value.ToString() };
+                if (def is string) return value.ToString();
                 return Convert.ChangeType(value, def.GetType());
             }
             catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
