@@ -6,6 +6,9 @@ using Microsoft.Win32;
 using QuasaliaUtil;
 using Xunit;
 
+// The tests share the registry and the settings file, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace IxmeLix.Tests
 {
     [Collection("Log")]

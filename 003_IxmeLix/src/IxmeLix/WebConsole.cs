@@ -745,7 +745,7 @@ namespace IxmeLix
 					key = parsedObj["key"],
 					tokenId = parsedObj["token"],
 					tokenIdV3 = parsedObj["token-v3"],
-					pubKey = parsedObj["public-key"],
+					pubKey = parsedObj["pub-key"],
 					enabled = true
 				};
 			}

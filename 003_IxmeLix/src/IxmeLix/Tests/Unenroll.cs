@@ -131,7 +131,7 @@ namespace IxmeLix.Tests
 
                     if (parsedDeviceInfo.AgentStatus != "A")
                     {
-                        Msg.Error("Agent status in DB is {0}, cannot unenroll right now.", parsedDeviceInfo.AgentStatus, MessageBoxButtons.OK);
+                        Msg.Error(string.Format("Agent status in DB is {0}, cannot unenroll right now.", parsedDeviceInfo.AgentStatus), "Error", MessageBoxButtons.OK);
                         return false;
                     }
 
