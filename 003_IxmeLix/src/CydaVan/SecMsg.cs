@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
@@ -24,6 +25,37 @@ namespace CydaVan
 
         /// <summary>The vendors' plug-ins for Extended messages, keyed by their VendorId.</summary>
         public static SortedList<Guid, object> Plugins = new SortedList<Guid, object>();
+        static readonly HashSet<string> pluginFiles = new HashSet<string>();
+
+        /// <summary>
+        /// Creates, once, every class with a public Guid field VendorId in the assemblies of the
+        /// folder, and keeps it in Plugins under its VendorId.
+        /// </summary>
+        public static void LoadPlugins(string folder)
+        {
+            if (!Directory.Exists(folder)) return;
+            foreach (string file in Directory.GetFiles(folder, "*.dll"))
+            {
+                if (!pluginFiles.Add(Path.GetFullPath(file))) continue;
+                Type[] types;
+                try
+                {
+                    types = Assembly.LoadFrom(file).GetTypes();
+                }
+                catch (Exception ex) when (ex is BadImageFormatException || ex is ReflectionTypeLoadException || ex is FileLoadException)
+                {
+                    continue;
+                }
+                foreach (Type t in types)
+                {
+                    FieldInfo vendorId = t.GetField("VendorId");
+                    if (vendorId?.FieldType != typeof(Guid) || t.IsAbstract || t.GetConstructor(Type.EmptyTypes) == null) continue;
+                    object plugin = Activator.CreateInstance(t);
+                    Guid id = (Guid)vendorId.GetValue(plugin);
+                    if (!Plugins.ContainsKey(id)) Plugins.Add(id, plugin);
+                }
+            }
+        }
 
         readonly SecMsgParam param;
         readonly QuasaliaKey key;
@@ -107,6 +139,11 @@ namespace CydaVan
                 ReadRedirects(r, s.RedirectIp4AddrCnt, s.RedirectIp6AddrCnt, s.RedirectUrlCnt, text);
                 byte[] payload = r.ReadBytes((int)(r.BaseStream.Length - r.BaseStream.Position));
                 text.AppendFormat("Payload:\r\n{0}\r\n", Misc.Bin2HexText(payload, true));
+                // An Extended payload is the vendor's GUID, then bytes its plug-in describes.
+                if (type == QuasaliaMessageType.Extended && payload.Length >= 16 && Plugins.TryGetValue(new Guid(payload.Take(16).ToArray()), out object plugin))
+                {
+                    text.AppendFormat("{0}\r\n", plugin.GetType().GetMethod("ParsePayload")?.Invoke(plugin, new object[] { payload.Skip(16).ToArray() }));
+                }
             }
             catch (EndOfStreamException)
             {

@@ -498,7 +498,7 @@ namespace IxmeLix
 
         private void btnNew_Click(object? sender, EventArgs e)
         {
-            if (QuasaliaUtil.Msg.Warning("Are you sure you want to delete current manifest?", "Warning", MessageBoxButtons.OK) != DialogResult.OK)
+            if (QuasaliaUtil.Msg.Warning("Are you sure you want to delete current manifest?", "Warning", MessageBoxButtons.YesNo) != DialogResult.Yes)
                 return;
 
             // The new manifest gets a fresh time-based id. The registry still holds the old one

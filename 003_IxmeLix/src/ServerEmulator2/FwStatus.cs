@@ -97,6 +97,7 @@ namespace ServerEmulator2
         public FwStatus(ReadVariableHandler read)
         {
             this.read = read;
+            SecMsg.LoadPlugins(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Plugins"));
             device = new SecMsgDevice(this);
             lockPanel = new SecMsgLock(this);
             launch = new SecMsgLaunch(this);
