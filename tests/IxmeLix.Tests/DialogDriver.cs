@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -13,6 +14,9 @@ namespace IxmeLix.Tests
     {
         public static void Run(Action handler, string fileName)
         {
+            // Mono's file dialogs open on the desktop folder and stop with a message box when it
+            // is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             var timer = new Timer { Interval = 300 };
             timer.Tick += (s, e) =>
             {

@@ -52,12 +52,16 @@ namespace QuasaliaUtil
             return data == null ? null : Convert.ToBase64String(data, Base64FormattingOptions.InsertLineBreaks);
         }
 
-        /// <summary>Base64 (line breaks allowed) to bytes; null when it is not Base64.</summary>
+        /// <summary>
+        /// Base64 (line breaks allowed, padding optional: a value read back as "name=value" loses
+        /// its trailing '=') to bytes; null when it is not Base64.
+        /// </summary>
         public byte[] CryptStringToBinary(string text)
         {
             try
             {
-                return Convert.FromBase64String(text ?? "");
+                string base64 = new string((text ?? "").Where(c => !char.IsWhiteSpace(c)).ToArray()).TrimEnd('=');
+                return Convert.FromBase64String(base64 + new string('=', (4 - base64.Length % 4) % 4));
             }
             catch (FormatException)
             {

@@ -447,6 +447,11 @@ namespace ServerEmulator2
                 // Adds a second input field to the same dialog; its Value is read after OK.
                 var inputDlgDesc = new dlgInput.DlgItem(inputDlg, "Description:", gridView.SelectedRows[0].Cells[3].Value.ToString());
                 if (inputDlg.ShowDialog() != DialogResult.OK) return;
+                if (string.IsNullOrWhiteSpace(inputDlg.txtValue.Text))
+                {
+                    Msg.Error("The key name cannot be empty.", ERROR, MessageBoxButtons.OK);
+                    return;
+                }
 
                 var keyid = gridView.SelectedRows[0].Cells[0].Value;
                 iniFile.SetValue(section, "nameKey" + keyid, inputDlg.txtValue.Text);
