@@ -127,6 +127,7 @@ namespace IxmeLix
             FwStatusControl.OnRequestReboot += FwStatusControl_OnRequestReboot;
             FwStatusControl.OnUpdateVars += FwStatusControl_OnUpdate;
             FwStatusControl.ToolStripStatus = tsStatus;
+            tabAblStatus.Controls.Add(new AblStatus(FwStatusControl) { Dock = DockStyle.Fill });
 
             // OptionsControl must exist before UpdateHostsFile, ShowDefaultTabs or Reboot read its
             // settings.
@@ -881,6 +882,7 @@ namespace IxmeLix
             if (OptionsControl.DashboardEnabled) ShowTab(tabDashboard);
             if (OptionsControl.WebConsoleEnabled) ShowTab(tabConsole);
             ShowTab(tabFwStatus);
+            ShowTab(tabAblStatus);
             if (OptionsControl.ServerEmulatorEnabled && !OptionsControl.OptionKeysProduction) ShowTab(tabAuthorization);
             var x = OptionsControl.OptionPubApiVersion;
             if (OptionsControl.SysInfoEnabled && !UefiVarsEmulated) ShowTab(tabSystem);
