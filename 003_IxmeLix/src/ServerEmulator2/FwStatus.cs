@@ -193,7 +193,7 @@ namespace ServerEmulator2
             else
             {
                 t.AppendFormat("Status:              0x{0:x4} [{1}]\r\n", Status, QuasaliaStatus.InterpretStatus(Status, false, 0));
-                t.AppendFormat("EfiStatus:           0x{0:x4} [{1}]\r\n", EfiStatus, QuasaliaStatus.InterpretEfiStatus(EfiStatus, false));
+                t.AppendFormat("EfiStatus:            0x{0:x4} [{1}]\r\n", EfiStatus, QuasaliaStatus.InterpretEfiStatus(EfiStatus, false));
                 t.AppendFormat("Activated:           {0}\r\nAuthKey ready:       {1}\r\nSecure interface:    {2}\r\n", QuasaliaStatus_Activated, QuasaliaStatus_AuthKeyReady, SecureInterfaceSupported);
                 t.AppendFormat("PlatformId:          0x{0:x8}{1}\r\n", PlatformId, PlatformId == (uint)CydaVan.PlatformId.General ? " (General)" : "");
                 t.AppendFormat("ServerId:            0x{0:x8}\r\nProduct version:     {1}\r\n", ServerId, ProductVersionAsString);
