@@ -6,7 +6,8 @@ namespace ServerEmulator2
 {
     /// <summary>
     /// The dialog that hosts a message's configuration panels. The caller adds the panels; each
-    /// panel's Tag is its validation callback (Func&lt;bool&gt;), called by Save.
+    /// panel's Tag is its validation callback (Func&lt;bool&gt;), called by Save. A panel checks
+    /// and saves its fields itself when the focus leaves it.
     /// </summary>
     public class SecMsgConfigForm : Form
     {
@@ -31,7 +32,7 @@ namespace ServerEmulator2
             CancelButton = btnCancel;
 
             btnLoadDefaults.Click += (s, e) => ActionLoadDefaults?.Invoke();
-            btnSave.Click += (s, e) => { if (!ValidateChildren() || !PanelsValid(this)) DialogResult = DialogResult.None; };
+            btnSave.Click += (s, e) => { if (!PanelsValid(this)) DialogResult = DialogResult.None; };
         }
 
         /// <summary>The panels fill the space above the buttons.</summary>
