@@ -20,6 +20,8 @@ namespace IxmeLix.Tests
             string path = Path.GetTempFileName();
             try
             {
+                Log.FilePath = "";
+                Log.Add("\r\n"); // ends the line earlier tests left open
                 Log.FilePath = path;
                 Log.LogTimeUtc = true;
                 Log.Indent = 0;
