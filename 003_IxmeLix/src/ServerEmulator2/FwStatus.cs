@@ -241,7 +241,7 @@ namespace ServerEmulator2
                 device.Dock = DockStyle.Top;
                 host.Controls.Add(device);
                 f.Controls.Add(host);
-                f.Shown += (s, e) => (panel ?? device).Select();
+                f.Shown += (s, e) => { device.Select(); panel?.Select(); };
                 f.ShowDialog(this);
                 host.Controls.Clear();
             }
