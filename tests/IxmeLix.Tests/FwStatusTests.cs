@@ -8,29 +8,11 @@ using Xunit;
 namespace IxmeLix.Tests
 {
     /// <summary>
-    /// Runs FwStatus on emulated variables in a folder of its own; the setting is put back after.
+    /// Runs FwStatus on emulated variables in a folder of its own.
     /// </summary>
     [Collection("Emulated")]
-    public class FwStatusTests : IDisposable
+    public class FwStatusTests : EmulatedFolder
     {
-        readonly string dir = Path.Combine(Path.GetTempPath(), "IxmeLixFw" + Guid.NewGuid().ToString("N"));
-        readonly bool wasEmulated = VarEmu.VariablesEmulated;
-        readonly string oldDir = VarEmu.VarEmuDir;
-
-        public FwStatusTests()
-        {
-            Directory.CreateDirectory(dir);
-            VarEmu.VariablesEmulated = true;
-            VarEmu.VarEmuDir = dir;
-        }
-
-        public void Dispose()
-        {
-            VarEmu.RemoveVarEmuDir(dir);
-            VarEmu.VarEmuDir = oldDir;
-            VarEmu.VariablesEmulated = wasEmulated;
-            Directory.Delete(dir, true);
-        }
 
         [Fact]
         public void SendMessage_WritesTheMailboxThatSecMsgParsesBack()

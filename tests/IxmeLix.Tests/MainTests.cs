@@ -13,11 +13,8 @@ namespace IxmeLix.Tests
     /// Main as the program builds it, on emulated variables in a folder of its own.
     /// </summary>
     [Collection("Emulated")]
-    public class MainTests : IDisposable
+    public class MainTests : EmulatedFolder
     {
-        readonly string dir = Path.Combine(Path.GetTempPath(), "IxmeLixMain" + Guid.NewGuid().ToString("N"));
-        readonly bool wasEmulated = VarEmu.VariablesEmulated;
-        readonly string oldDir = VarEmu.VarEmuDir;
         readonly Main main;
 
         static MainTests()
@@ -35,22 +32,16 @@ namespace IxmeLix.Tests
 
         public MainTests()
         {
-            Directory.CreateDirectory(dir);
             File.WriteAllBytes(Path.Combine(dir, "QuasaliaStatus.bin"), new QuasaliaStatus2 { PlatformId = (uint)CydaVan.PlatformId.General }.GetBytes());
-            VarEmu.VariablesEmulated = true;
-            VarEmu.VarEmuDir = dir;
             foreach (string name in new[] { "JsonTests", "JsonTestsEmu", "TestCategory", "TestControlMode" }) RegKey.SaveAppSetting(name, "");
             main = new Main();
             main.FwStatusControl.UpdateVars();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             main.Dispose();
-            VarEmu.RemoveVarEmuDir(dir);
-            VarEmu.VarEmuDir = oldDir;
-            VarEmu.VariablesEmulated = wasEmulated;
-            Directory.Delete(dir, true);
+            base.Dispose();
         }
 
         string[] Listed() => DialogDriver.Get<ListView>(main, "lstTests").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
