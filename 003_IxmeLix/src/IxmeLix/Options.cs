@@ -101,28 +101,28 @@ namespace IxmeLix
             LoadRegOptions();
         }
 
-        static bool Load(string name, bool def) => (bool)RegKey.LoadAppSetting(name, def);
+        static bool Setting(string name, bool def) => (bool)RegKey.LoadAppSetting(name, def);
 
         void Save(string name, object value)
         {
             if (!loading) RegKey.SaveAppSetting(name, value);
         }
 
-        public bool ServerEmulatorEnabled => Load("ServerEmulatorEnabled", true);
-        public bool DashboardEnabled => Load("DashboardEnabled", true);
-        public bool WebConsoleEnabled => Load("WebConsoleEnabled", true);
-        public bool SysInfoEnabled => Load("SysInfoEnabled", true);
-        public bool AgentFilesEnabled => Load("AgentFilesEnabled", true);
-        public bool OptionsHostsFile => Load("OptionsHostsFile", false);
-        public bool OptionsAutoHosts => Load("OptionsAutoHosts", false);
-        public bool OptionKeysProduction => Load("OptionKeysProduction", false);
+        public bool ServerEmulatorEnabled => Setting("ServerEmulatorEnabled", true);
+        public bool DashboardEnabled => Setting("DashboardEnabled", true);
+        public bool WebConsoleEnabled => Setting("WebConsoleEnabled", true);
+        public bool SysInfoEnabled => Setting("SysInfoEnabled", true);
+        public bool AgentFilesEnabled => Setting("AgentFilesEnabled", true);
+        public bool OptionsHostsFile => Setting("OptionsHostsFile", false);
+        public bool OptionsAutoHosts => Setting("OptionsAutoHosts", false);
+        public bool OptionKeysProduction => Setting("OptionKeysProduction", false);
         public int OptionPubApiVersion => (int)RegKey.LoadAppSetting("OptionPubApiVersion", 3);
-        public bool AutoStartHKCU => Load("AutoStartHKCU", true);
+        public bool AutoStartHKCU => Setting("AutoStartHKCU", true);
         public AutoStart AutoStart => (AutoStart)(int)RegKey.LoadAppSetting("AutoStart", (int)AutoStart.AsNeeded);
 
         public bool AutoReboot
         {
-            get => Load("AutoReboot", false);
+            get => Setting("AutoReboot", false);
             set { RegKey.SaveAppSetting("AutoReboot", value); chkOptionsAutoReboot.Checked = value; }
         }
 
@@ -137,13 +137,13 @@ namespace IxmeLix
             txtOptionsEmuVarDir.AutoCompleteCustomSource.Clear();
             txtOptionsEmuVarDir.AutoCompleteCustomSource.AddRange(VarEmu.VarEmuDirList);
             txtLogFilePath.Text = (string)RegKey.LoadAppSetting("LogFilePath", "IxmeLix.log");
-            chkOptionsLogTimeUtc.Checked = Load("LogTimeUtc", false);
+            chkOptionsLogTimeUtc.Checked = Setting("LogTimeUtc", false);
             chkOptionsTestDash.Checked = DashboardEnabled;
             chkOptionsWebConsole.Checked = WebConsoleEnabled;
             chkOptionsServerEmulator.Checked = ServerEmulatorEnabled;
             chkOptionsSysInfo.Checked = SysInfoEnabled;
             chkOptionsAgentFiles.Checked = AgentFilesEnabled;
-            chkOptionsOperations.Checked = Load("OperationsEnabled", true);
+            chkOptionsOperations.Checked = Setting("OperationsEnabled", true);
             chkOptionsHostsFile.Checked = OptionsHostsFile;
             chkOptionsAutoHosts.Checked = OptionsAutoHosts;
             chkOptionsAutoReboot.Checked = AutoReboot;
