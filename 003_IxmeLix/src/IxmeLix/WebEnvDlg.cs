@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace IxmeLix
@@ -53,7 +54,7 @@ namespace IxmeLix
         {
             string name = txtName.Text.Trim();
             var list = QuasaliaEnvironment.GetList();
-            if (name.Length == 0 || string.IsNullOrWhiteSpace(txtApiHost.Text) || (env?.Name != name && FindByName(name) != null))
+            if (name.Length == 0 || string.IsNullOrWhiteSpace(txtApiHost.Text) || (env?.Name != name && list.Any(e => e.Name == name)))
             {
                 QuasaliaUtil.Msg.Error("A unique name and an API host are needed.");
                 DialogResult = DialogResult.None;
@@ -71,12 +72,6 @@ namespace IxmeLix
 
             if (env == null) list.Add(target);
             QuasaliaEnvironment.SelectedEnvIdx = list.IndexOf(target);
-        }
-
-        static QuasaliaEnvironment FindByName(string name)
-        {
-            foreach (var e in QuasaliaEnvironment.GetList()) if (e.Name == name) return e;
-            return null;
         }
     }
 }
